@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class PlayerSpeedBooster : MonoBehaviour
+{
+    // variables
+    [SerializeField] private PlayerMovement playerMovement;
+
+    // methods
+    private void OnEnable()
+    {
+        if(playerMovement.finsEnabled) 
+        {
+            playerMovement.turbinesEnabled = true;
+        }
+        else
+        {
+            playerMovement.finsEnabled = true;
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (playerMovement.finsEnabled)
+        {
+            playerMovement.finsEnabled = false;
+        }
+        else
+        {
+            playerMovement.turbinesEnabled = false;
+        }
+    }
+}
