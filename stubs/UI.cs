@@ -1,25 +1,15 @@
-// Stand-in for Unity's UI and for Cinemachine: the parts that the game's scripts use.
-namespace UnityEngine.UI
-{
-    public class Text : Behaviour
-    {
-        // variables
-        public string text;
-    }
+// Stand-in for Unity's UI: the parts that the game's scripts use.
+namespace UnityEngine.UI;
 
-    public class Image : Behaviour
-    {
-        // variables
-        public float fillAmount = 1f;
-        public Color color = Color.white;
-    }
+public class Text : Behaviour
+{
+    // variables
+    public string text;
 }
 
-namespace Cinemachine
+public class Image : Behaviour
 {
-    public class CinemachineVirtualCamera : UnityEngine.Behaviour
-    {
-        // variables
-        public int Priority;
-    }
+    // variables
+    public float fillAmount = 1f;
+    public Color color = Color.white;
 }
