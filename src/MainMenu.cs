@@ -7,6 +7,8 @@ public class MainMenu : MonoBehaviour
     public void PlayGame()
     {
         // Build index 1 is loaded as the game, and index 0 is the scene ReturnToMenu loads.
+        // A load keeps the time scale, which the end screen leaves at 0.
+        Time.timeScale = 1f;
         SceneManager.LoadScene(1);
     }
 
