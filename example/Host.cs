@@ -40,8 +40,8 @@ public static class Host
         {
             switch (words[0])
             {
-                case "click" when new[] { "PlayGame", "ReturnToMenu", "QuitGame" }.Contains(words[1]) && GameObject.Find("Menu")?.activeInHierarchy == true:
-                    GameObject.Find("Menu").SendMessage(words[1]);
+                case "click" when new[] { "PlayGame", "ReturnToMenu", "QuitGame" }.Contains(words[1]) && GameObject.Find("Menu") is GameObject menu && menu.activeInHierarchy:
+                    menu.SendMessage(words[1]);
                     return "";
                 case "mouse":
                     Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
@@ -55,8 +55,8 @@ public static class Host
                         PlayerLoop.RunFrame();
                     }
                     return "";
-                case "touch" or "leave" when Get<Collider2D>(words[1]) != null && Get<Collider2D>(words[2]) != null:
-                    Touch(Get<Collider2D>(words[1]), Get<Collider2D>(words[2]), words[0] == "touch");
+                case "touch" or "leave" when Get<Collider2D>(words[1]) is Collider2D a && Get<Collider2D>(words[2]) is Collider2D b:
+                    Touch(a, b, words[0] == "touch");
                     return "";
                 case "show":
                     return Show();
