@@ -16,8 +16,7 @@ public class PlayerCollisionManager : MonoBehaviour
     [SerializeField] private int treasureAmountToCollect = 5, maxHP = 6;
     [SerializeField] private AudioSource collisionAudio, itemGetAudio;
     /// <summary>
-    /// collectingTreasure stops a second treasure being counted until the current treasure's
-    /// fade-out ends.
+    /// collectingTreasure stops a treasure whose collider is already off being counted again.
     /// </summary>
     private bool immuneToCollisions, foundPartToRemove, collectingTreasure;
     private int treasuresRemaining, currentHP;
@@ -91,6 +90,7 @@ public class PlayerCollisionManager : MonoBehaviour
     {
         if (other.CompareTag("Treasure"))
         {
+            collectingTreasure = !other.enabled;
             StartCoroutine(FadeOutAndDeactivateObject(other.gameObject)); // collect the treasure by fading it out
             itemGetAudio.Play();
             // Disabling the collider stops the treasure from triggering again while it fades.
@@ -120,9 +120,6 @@ public class PlayerCollisionManager : MonoBehaviour
                     }
 
                     child.gameObject.SetActive(true); // this setting to true instead of leaving it as false prevents mouse tracking from freaking out for small amount of time
-                    // This halts every fade on this component, so a part or treasure caught mid
-                    // fade-out is never deactivated by that fade.
-                    StopAllCoroutines();
                     StartCoroutine(FadeInObject(child.gameObject)); // make spaceship part appear again by fading in
                     other.gameObject.SetActive(false); // removes part that was picked up
                 }

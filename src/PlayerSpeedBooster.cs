@@ -20,13 +20,13 @@ public class PlayerSpeedBooster : MonoBehaviour
 
     private void OnDisable()
     {
-        if (playerMovement.finsEnabled)
+        if (playerMovement.turbinesEnabled)
         {
-            playerMovement.finsEnabled = false;
+            playerMovement.turbinesEnabled = false;
         }
         else
         {
-            playerMovement.turbinesEnabled = false;
+            playerMovement.finsEnabled = false;
         }
     }
 }

@@ -101,7 +101,7 @@ public class JobTests
     public void BoostsFollowThePartsGoingAndComingBack()
     {
         Play("click PlayGame", "run 1", "touch Vessel Rock", "run 30");
-        Assert.Equal(12f, Push(), 2);
+        Assert.Equal(9f, Push(), 2);
         Play("run 110", "touch Vessel Rock", "run 30");
         Assert.Equal(7f, Push(), 2);
         Play("touch Vessel LooseFins");
@@ -114,6 +114,9 @@ public class JobTests
         Play("click PlayGame", "run 1", "touch Vessel Treasure1", "touch Vessel Treasure1", "run 30");
         Assert.Equal("Treasures left: 4", Host.Get<Text>("TreasureText").text);
         Assert.False(Active("Treasure1"));
+        Play("run 110", "touch Vessel Rock", "run 30", "touch Vessel Treasure2", "touch Vessel Treasure3", "touch Vessel LooseTurbines", "run 30");
+        Assert.Equal("Treasures left: 2", Host.Get<Text>("TreasureText").text);
+        Assert.False(Active("Treasure2"));
     }
 
     [Fact]
