@@ -144,15 +144,9 @@ public class MonoBehaviour : Behaviour
     // methods
     public void StartCoroutine(IEnumerator routine)
     {
-        PlayerLoop.Resume(new PlayerLoop.Routine { owner = this, body = routine });
+        PlayerLoop.Resume(new PlayerLoop.Routine { body = routine });
     }
 
-    public void StopAllCoroutines()
-    {
-        PlayerLoop.routines.RemoveAll(r => r.owner == this);
-    }
-
-    // An invoke has no owner, so StopAllCoroutines leaves it.
     public void Invoke(string methodName, float time)
     {
         PlayerLoop.routines.Add(new PlayerLoop.Routine { body = Later(methodName), wait = time });
@@ -177,7 +171,6 @@ public static class PlayerLoop
 {
     internal class Routine
     {
-        public MonoBehaviour owner;
         public IEnumerator body;
         public float wait;
     }
