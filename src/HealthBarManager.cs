@@ -15,8 +15,8 @@ public class HealthBarManager : MonoBehaviour
 
     void Update()
     {
-        // The float casts avoid integer division, which would give 0 until full; 3 of 6 gives 0.5.
-        healthBar.fillAmount = (float)collisionData.CurrentHP / (float)collisionData.MaxHP;
+        // The float cast avoids integer division, which would give 0 until full; 3 of 6 gives 0.5.
+        healthBar.fillAmount = (float)collisionData.CurrentHP / collisionData.MaxHP;
 
         // Colour thresholds are absolute HP values, so they don't scale with MaxHP.
         if (collisionData.CurrentHP <= 1)
