@@ -55,8 +55,8 @@ public class PlayerMovement : MonoBehaviour
     {
         // With default values the force is 7, 9, 12 or 14, depending on which add-ons are enabled.
         float force = minVelocity;
-        force = turbinesEnabled ? force += turbinesBoost : force;
-        force = finsEnabled ? force += finBoost : force;
+        force = turbinesEnabled ? force + turbinesBoost : force;
+        force = finsEnabled ? force + finBoost : force;
         // Normalizing makes the push independent of how far away the target is.
         rigidBody2D.AddForce((targetPosition - transform.position).normalized * force);
 
